@@ -1,0 +1,28 @@
+using UnityEngine;
+
+//FOR CONTAINER LOADER TASK
+[System.Serializable]
+public class ContainerLoaderSensorBack5 : MonoBehaviour
+{
+	public Crane5 MainScript;
+	
+	public AudioSource PlayNow;
+	public AudioClip HitSound;
+	
+	public virtual void OnTriggerEnter (Collider collision)
+	{
+		if (collision.GetComponent<Collider>())
+		{
+			MainScript.CanMoveBackward = false;
+			PlayNow.PlayOneShot(HitSound, 1);
+		}
+	}
+	
+	public virtual void OnTriggerExit (Collider collision)
+	{
+		if (collision.GetComponent<Collider>())
+		{
+			MainScript.CanMoveBackward = true;
+		}
+	}	
+}

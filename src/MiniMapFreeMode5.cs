@@ -1,0 +1,159 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class MiniMapFreeMode5 : MonoBehaviour
+{
+    public Camera controlscam;
+    public MainCamera5 maincamscript;
+    public Transform PlayerCar;
+    public Camera minicam;
+    public Transform minicamT;
+    public GameObject minicamcollobj;
+    public Collider minicamcollobjcoll;
+    public Transform minicamcollobjT;
+    public GameObject minicammask;
+    public GameObject minicamoutline;
+    public GameObject minicamborderline;
+    Rect savedrect;
+    float savedsize;
+    bool fullscreen;
+    public GameObject closebuttonGO;
+    public Transform closebuttonT;
+    public Collider closebuttoncoll;
+    public Transform[] InCarIconParents;
+    public Transform[] InCarIconChilds;
+    public Transform[] TargetIconsT;
+    Vector3[] TargetIconsPos;
+    float[] distance;
+    int Total;
+    public bool[] CamCanSee;
+
+    public virtual void Start()
+    {
+        CamCanSee = new bool[TargetIconsT.Length];
+
+        for(int i = 0; i < TargetIconsT.Length; i++)
+        ((MiniMapTargetFreeMode5)TargetIconsT[i].GetComponent(typeof(MiniMapTargetFreeMode5))).AssignIndex(i);
+
+        Total = InCarIconParents.Length;
+        distance = new float[Total];
+        TargetIconsPos = new Vector3[Total];
+        for(int i = 0; i < Total; i++)TargetIconsPos[i] = TargetIconsT[i].position;
+
+        float TotalSize = 0.333f;
+        float ReSizeCamRect = Screen.height * TotalSize;
+        float CalculatedX = ReSizeCamRect;
+        float CalculatedY = ReSizeCamRect / Screen.width;
+        float XValue = (0.99f) - CalculatedY;
+        float YValue = (0.99f) - TotalSize;
+        minicam.rect = new Rect(XValue, YValue, CalculatedY, TotalSize);
+        savedsize = minicam.orthographicSize;
+        savedrect = minicam.rect;
+
+        Vector3 CollPos = controlscam.WorldToViewportPoint(minicamcollobjT.position);
+        CollPos.x = minicam.rect.center.x; CollPos.y = minicam.rect.center.y;
+        minicamcollobjT.position = controlscam.ViewportToWorldPoint(CollPos);
+    }
+
+    public virtual void Update()
+    {
+        if (!PlayerCar) return;
+
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            Touch t = Input.GetTouch(i);
+            Ray ray = controlscam.ScreenPointToRay(t.position);
+            RaycastHit hit = new RaycastHit();
+
+            if (Physics.Raycast(ray, out hit, 10) && t.phase == TouchPhase.Began)
+            {
+                if (!fullscreen)
+                {
+                    if (hit.collider == minicamcollobjcoll)
+                    {
+                        MainCamera5.minimapfing = true;
+                        minicammask.SetActive(false);
+                        minicamoutline.SetActive(false);
+                        minicamborderline.SetActive(true);
+                        minicam.rect = new Rect(0.05f, 0.05f, 0.9f, 0.9f);
+                        minicam.clearFlags = CameraClearFlags.SolidColor;
+                        minicam.orthographicSize = 75;
+                        minicamcollobj.SetActive(false);
+                        closebuttonGO.SetActive(true);
+                        Vector3 ButtPos = controlscam.WorldToViewportPoint(closebuttonT.position);
+                        ButtPos.x = minicam.rect.max.x - 0.025f; ButtPos.y = minicam.rect.max.y - 0.05f;
+                        closebuttonT.position = controlscam.ViewportToWorldPoint(ButtPos);
+                        for (int j = 0; j < Total; j++) InCarIconChilds[j].localPosition = TargetIconsPos[j];
+                        fullscreen = true;
+
+                    }
+                }
+                else if (fullscreen && hit.collider == closebuttoncoll)
+                {
+                    minicam.rect = savedrect;
+                    minicam.orthographicSize = savedsize;
+                    minicam.clearFlags = CameraClearFlags.Skybox;
+                    minicammask.SetActive(true);
+                    minicamoutline.SetActive(true);
+                    minicamborderline.SetActive(false);
+                    minicamcollobj.SetActive(true);
+                    closebuttonGO.SetActive(false);
+                    MainCamera5.minimapfing = false;
+                    fullscreen = false;
+                }
+            }
+        }
+
+        if (!fullscreen)
+        {
+            float galat = PlayerCar.position.x;
+            Vector3 galatve = minicamT.position;
+            galatve.x = galat;
+            Vector3 galatveT = minicamT.position = galatve;
+            float ghalat = PlayerCar.position.z;
+            Vector3 ghalatve = minicamT.position;
+            ghalatve.z = ghalat;
+            Vector3 ghalatveT = minicamT.position = ghalatve;
+
+            for (int i = 0; i < InCarIconParents.Length; i++)if (!CamCanSee[i])
+            {
+                    InCarIconParents[i].LookAt(TargetIconsT[i]);
+                    InCarIconChilds[i].localPosition = new Vector3(0, 0, 35);
+            }
+        }
+        else if (fullscreen)
+        {
+            if (Input.touchCount == 1)
+            {
+                Touch t = Input.GetTouch(0);
+
+                if (t.phase == TouchPhase.Moved)
+                {
+                    Vector3 pos = minicamT.position;
+                    pos.x -= t.deltaPosition.x * 20 * Time.deltaTime;
+                    pos.z -= t.deltaPosition.y * 20 * Time.deltaTime;
+                    pos.x = Mathf.Clamp(pos.x, -215, 215);
+                    pos.z = Mathf.Clamp(pos.z, -195, 65);
+                    minicamT.position = pos;
+                }
+            }
+        }
+
+    }
+
+    public virtual void InCameraRange(bool CanBeSeen, int Selected)
+    {
+        if (CanBeSeen)
+        {
+            CamCanSee[Selected] = true;
+            InCarIconChilds[Selected].parent = null;
+            InCarIconChilds[Selected].position = TargetIconsPos[Selected];
+        }
+        else if (!CanBeSeen)
+        {
+            CamCanSee[Selected] = false;
+            if (InCarIconChilds[Selected]) InCarIconChilds[Selected].parent = InCarIconParents[Selected];
+        }
+    }
+}

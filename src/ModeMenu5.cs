@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityScript.Lang;
+
+[Serializable]
+public class ModeMenu5 : MonoBehaviour
+{
+	public PlayerCar5 PlayerCarScript;
+
+	public GameObject[] AllLevels;
+
+	private int AllLevelsLength;
+
+	public GameObject[] CompletedLogos;
+
+	public GameObject[] LockedLogos;
+
+	private int Progress;
+
+	public TextMesh ProgressText;
+
+	public GameObject ThisModeMenu;
+
+	public Collider CloseButtColl;
+
+	public Animation CloseButtAnimation;
+
+	public GameObject ModeMenuButt;
+
+	public Camera controlscam;
+
+	public AudioSource AudioSound;
+
+	public AudioClip ButtonSoundClip;
+
+	public AudioClip MenuSoundClip;
+
+	public GameObject AllPosCheckTriggers;
+
+	public PosCheck_ModeMenuTrig5 SavePosition;
+
+	public virtual void OnEnable()
+	{
+		AllLevelsLength = Extensions.get_length(AllLevels);
+		Progress = 0;
+		for (int i = 0; i < Extensions.get_length(AllLevels); i++)
+		{
+			if (PlayerPrefs.HasKey(AllLevels[i].name))
+			{
+				AllLevels[i].tag = "unlocked";
+				if (PlayerPrefs.GetInt(AllLevels[i].name, 0) == 20 || PlayerPrefs.GetInt(RuntimeServices.op_Addition(AllLevels[i].name, "DoneOnce"), 0) == 1)
+				{
+					CompletedLogos[i].SetActive(true);
+					Progress++;
+				}
+			}
+			else if (!PlayerPrefs.HasKey(AllLevels[i].name))
+			{
+				AllLevels[i].tag = "locked";
+				LockedLogos[i].SetActive(true);
+			}
+		}
+		ProgressText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Progress : ", Progress), " / "), Extensions.get_length(AllLevels));
+		AllLevels[0].tag = "unlocked";
+		PlayerCarScript.StopTheVeichle();
+	}
+
+	public virtual void Update()
+	{
+		ModeMenu5 modeMenu = this;
+		for (int i = 0; i < Input.touchCount; i++)
+		{
+			Touch touch = Input.GetTouch(i);
+			Ray ray = controlscam.ScreenPointToRay(touch.position);
+			RaycastHit hitInfo;
+			hitInfo = default(RaycastHit);
+			if (!Physics.Raycast(ray, out hitInfo, 10f))
+			{
+				continue;
+			}
+			if (touch.phase == TouchPhase.Began)
+			{
+				if (hitInfo.collider.gameObject.tag == "unlocked")
+				{
+					StartCoroutine(modeMenu.LoadingNewLevel((Animation)hitInfo.collider.gameObject.GetComponent(typeof(Animation)), hitInfo.collider.gameObject.name));
+				}
+				else if (hitInfo.collider == CloseButtColl)
+				{
+					StartCoroutine(modeMenu.CloseThis());
+				}
+			}
+		}
+	}
+
+	private IEnumerator LoadingNewLevel(Animation animation, string LevelToLoad)
+	{
+		AllPosCheckTriggers.SetActive(true);
+		SavePosition.SetPosAndRot();
+		AudioSound.Play();
+		animation.Play();
+		yield return new WaitForSeconds(animation.clip.length);
+		SceneManager.LoadScene(LevelToLoad);
+	}
+
+	private IEnumerator CloseThis()
+	{
+		AudioSound.clip = ButtonSoundClip;
+		AudioSound.Play();
+		CloseButtAnimation.Play();
+		yield return new WaitForSeconds(CloseButtAnimation.clip.length);
+		ModeMenuButt.SetActive(true);
+		AudioSound.clip = MenuSoundClip;
+		ThisModeMenu.SetActive(false);
+	}
+}

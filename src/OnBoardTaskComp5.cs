@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+[Serializable]
+public class OnBoardTaskComp5 : MonoBehaviour
+{
+    public GameObject ConnectedTaskObj;
+
+    public virtual void OnTriggerEnter(Collider coll) {
+        if (coll.gameObject.tag == "taskcomp") {
+            ConnectedTaskObj.SendMessage("LastBitDone");
+
+        }
+    }
+    public virtual void Main() {
+    }
+
+}

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ScrollTexture5 : MonoBehaviour
+{
+    public float scrollSpeed;
+    public Axis3 DirectionAxis;
+    Vector2 offset;
+    private Material texture;
+    
+    public ScrollTexture5()
+    {
+        scrollSpeed = 0.5f;
+    }
+
+    public virtual void Start()
+    {
+        offset[(int)DirectionAxis] = 1;
+        texture = GetComponent<Renderer>().material;
+    }
+
+    public virtual void Update()
+    {
+        offset[(int)DirectionAxis] = offset[(int)DirectionAxis] + Time.deltaTime * scrollSpeed;
+        texture.SetTextureOffset("_MainTex", offset);
+    }
+}
