@@ -90,6 +90,20 @@ public class CraneTask5 : MonoBehaviour
 
 	#endregion
 
+	#region Controls
+
+	public void DisableControls() 
+	{
+		AllControlsObject.SetActive(false);
+	}
+
+	public void EnableControls() 
+	{
+		AllControlsObject.SetActive(true);
+	}
+
+	#endregion
+
 	#region Win and Fail
 
 	public void LastBitDone() 

@@ -167,7 +167,9 @@ public class DualMachTask5 : MonoBehaviour
 
 	public void SwitchMachine() 
 	{
-		if(UsingCrane)
+		if(UsingCrane && IsThisCraneTruck)
+			StartCoroutine(windupcrane());
+		else if(UsingCrane)
 			SwitchToCar();
 		else if(!UsingCrane)
 			SwitchToCrane();

@@ -168,3 +168,16 @@ public class FixedPosition5 : MonoBehaviour
         ThisTransform.position = ControlsCam.ScreenToWorldPoint(newpos);
     }
 }
+
+public enum SelectedPosition
+{
+    TopLeft,
+    TopRight,
+    BottomLeft,
+    BottomRight,
+    InTheMiddle,
+    BottomMiddle,
+    TopMiddle,
+    LeftMiddle,
+    RightMiddle
+}

@@ -26,3 +26,9 @@ public class ScrollTexture5 : MonoBehaviour
         texture.SetTextureOffset("_MainTex", offset);
     }
 }
+
+public enum Axis3
+{
+    X,
+    Y
+}
