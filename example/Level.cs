@@ -87,6 +87,7 @@ public class Level
 		l.Car.ReverseSound = Sound("Reverse Sound", car.transform);
 		l.Car.CollisionSound = Sound("Collision Sound", car.transform);
 		l.Car.CollisionSound.clip = new AudioClip { name = "crash" };
+		l.Car.VeichleSoundClip = new AudioClip { name = "engine" };
 		GameObject pedals = Obj("Pedals", ui, 0, 0, 0, false);
 		l.Pedals = new[] { Button("gas collider", pedals.transform, 7.5f, -4), Button("reverse collider", pedals.transform, 6, -4), Button("brake collider", pedals.transform, 4.5f, -4) };
 		l.Car.Pedals = System.Array.ConvertAll(l.Pedals, p => p.transform);
@@ -124,7 +125,7 @@ public class Level
 		l.SteerButtons.rightbutton = l.SteerButtons.rightbuttoncoll.transform;
 		l.SteerButtons.nextcam = l.ControlsCam;
 		l.SteerButtons.camerascript = l.MainCam;
-		GameObject bar = Obj("joystick bar", ui, -6, -4, 0, false);
+		GameObject bar = Obj("joystick bar", ui, -6, -4, 2, false);
 		bar.transform.localScale = new Vector3(4, 0.5f, 1);
 		l.Joystick = bar.AddComponent<Joystick5>();
 		l.Joystick.bar = bar.transform;

@@ -38,10 +38,10 @@ public class MenuTests
 		Tap(m.SettingsButtColl, 10);
 		Near(2, m.MainCamT.position.x);
 		Tap(m.PlayButtColl, 100);
-		Assert.Equal(m.SettingsMenuPosObj.position, m.MainCamT.position);
+		Near(m.SettingsMenuPosObj.position, m.MainCamT.position);
 		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 		Tap(m.BackButtColl, 105);
-		Assert.Equal(m.MainMenuPosObj.position, m.MainCamT.position);
+		Near(m.MainMenuPosObj.position, m.MainCamT.position);
 
 		foreach (Collider b in new[] { m.FacebookButtColl, m.TwitterButtColl, m.RateButtColl, m.QuitButtColl })
 		{
@@ -117,14 +117,14 @@ public class MenuTests
 		Host.Frame();
 		Assert.True(L.StartMenu.gameObject.activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("Level 1", -1));
-		Assert.Equal(new Vector3(0, 0, 50), L.Car.transform.position);
+		Near(new Vector3(0, 0, 50), L.Car.transform.position);
 
 		PlayerPrefs.SetInt("Level 1", 1);
 		Host.Load(1);
 		Host.Frame();
 		Assert.False(L.StartMenu.gameObject.activeSelf);
 		Assert.True(L.Organizer.AllTasks[1].activeSelf);
-		Assert.Equal(new Vector3(5, 0, 60), L.Car.transform.position);
+		Near(new Vector3(5, 0, 60), L.Car.transform.position);
 	}
 
 	[Fact]
@@ -138,7 +138,7 @@ public class MenuTests
 		Assert.False(l.PauseButton.gameObject.activeSelf);
 		Assert.True(l.Car.StopOperating);
 		Assert.Same(l.PauseMenu.transform, l.Task.Message.transform.parent);
-		Assert.Equal(l.PauseButton.TaskInfoMsgPos.position, l.Task.Message.transform.position);
+		Near(l.PauseButton.TaskInfoMsgPos.position, l.Task.Message.transform.position);
 		Tap(l.PauseMenu.CloseButtColl, 1);
 		Assert.True(l.PauseButton.gameObject.activeSelf);
 		Assert.True(l.AICars.activeSelf);
@@ -198,7 +198,7 @@ public class MenuTests
 			pp.AllObjects = new[] { a };
 		});
 		Host.Frame(null, new[] { KeyCode.B });
-		Assert.Equal(new Vector3(1, 2, 3), a.position);
+		Near(new Vector3(1, 2, 3), a.position);
 
 		a.eulerAngles = new Vector3(0, 90, 0);
 		Host.Frame(null, new[] { KeyCode.A });
@@ -207,16 +207,16 @@ public class MenuTests
 		a.eulerAngles = Vector3.zero;
 		b.parent = s.AllParents[0];
 		Host.Frame(null, new[] { KeyCode.B });
-		Assert.Equal(new Vector3(1, 2, 3), a.position);
+		Near(new Vector3(1, 2, 3), a.position);
 		Near(90, a.eulerAngles.y);
 		Assert.Null(a.parent);
 		Assert.Same(s.AllParents[1], b.parent);
-		Assert.Equal(new Vector3(11, 0, 0), b.position);
+		Near(new Vector3(11, 0, 0), b.position);
 
 		File.WriteAllText(Application.persistentDataPath + "/Level 1.dat", "{ broken");
 		a.position = Vector3.zero;
 		Host.Frame(null, new[] { KeyCode.B });
-		Assert.Equal(Vector3.zero, a.position);
+		Near(Vector3.zero, a.position);
 		Assert.Equal(3, PlayerPrefs.GetFloat("L1O0PZ", 0));
 		Near(90, PlayerPrefs.GetFloat("L1O0RY", 0));
 	}

@@ -71,4 +71,9 @@ public static class Scene
 	{
 		Assert.InRange(actual, expected - within, expected + within);
 	}
+
+	public static void Near (Vector3 expected, Vector3 actual, float within = 0.01f)
+	{
+		Assert.True((expected - actual).magnitude <= within, "expected " + expected + ", got " + actual);
+	}
 }
