@@ -220,4 +220,148 @@ public class MenuTests
 		Assert.Equal(3, PlayerPrefs.GetFloat("L1O0PZ", 0));
 		Near(90, PlayerPrefs.GetFloat("L1O0RY", 0));
 	}
+
+	//THE EXAMPLE'S LEVEL TURNED INTO FREE MODE: NO TASKS, THE FREE-MODE ORGANIZER, ITS TUTORIAL AND THE CAR'S POSITION CHECK
+	static TaskOrganizerFreeMode5 FreeMode (Level x)
+	{
+		x.Organizer.gameObject.SetActive(false);
+		var o = Add<TaskOrganizerFreeMode5>("Free Mode Organizer");
+		(o.PlayerCar, o.PlayerCarScript, o.PauseMenuButtScript, o.PedalsObject, o.SteerControls, o.WheelsForSteer) = (x.Car.transform, x.Car, x.PauseButton, x.Task.PedalsObject, x.SteerControls, x.Task.WheelsForSteer);
+		var t = Add<TutorialMenu5>("Tutorial", Cam, false);
+		(t.ControlsCam, t.TaskOrganizerScript, t.NextScreenButtColl, t.ButtonSound) = (Cam, o, Button("Next", t, 0, -3), Add<AudioSource>("Tutorial Sound", t));
+		t.AllScreens = Enumerable.Range(0, 4).Select(i => Obj("Screen " + i, t, 0, 0, 0, i == 0)).ToArray();
+		t.NextScreenButtAnim = t.NextScreenButtColl.GetComponent<Animation>();
+		o.Tutorialmenu = t.gameObject;
+		x.Settings.FreeMode = x.PauseMenu.FreeMode = x.PauseButton.FreeMode = true;
+		x.Settings.TaskOrganizerFreeModeScript = o;
+		x.PauseButton.gameObject.SetActive(true);
+		var p = x.Car.gameObject.AddComponent<PosCheck_ModeMenuTrig5>();
+		(p.PlayerCar, p.AllPosCheckTriggers) = (x.Car.transform, Obj("Pos Checks", null, 0, 0, 0, false));
+		(x.PauseMenu.AllPosCheckTriggers, x.PauseMenu.SavePosition) = (p.AllPosCheckTriggers, p);
+		return o;
+	}
+
+	[Fact]
+	public void FreeModePutsTheCarAtItsSavedPoseShowsTheTutorialOnceThenStartsTheGame ()
+	{
+		TaskOrganizerFreeMode5 o = null;
+		LoadLevel(x => o = FreeMode(x), 29);
+		Near(new Vector3(59, -2.5f, -118), L.Car.transform.position);
+		Near(180, L.Car.transform.eulerAngles.y);
+		Host.Frame();
+		TutorialMenu5 t = o.Tutorialmenu.GetComponent<TutorialMenu5>();
+		Assert.True(t.gameObject.activeSelf);
+		Assert.False(L.Task.PedalsObject.activeSelf);
+		for (int i = 1; i < 4; i++)
+		{
+			Tap(t.NextScreenButtColl, 1);
+			Assert.True(t.AllScreens[i].activeSelf);
+			Assert.False(t.AllScreens[i - 1].activeSelf);
+		}
+		Tap(t.NextScreenButtColl, 1);
+		Assert.False(t.gameObject.activeSelf);
+		Assert.True(L.Task.PedalsObject.activeSelf);
+		Assert.True(L.SteerControls[0].activeSelf);
+		Assert.Equal("30", L.Wheels[0].tag);
+		Host.Frames(110);
+		Assert.False(L.Car.StopOperating);
+
+		PlayerPrefs.SetInt("Restart", 1);
+		PlayerPrefs.SetFloat("Free ModePosX", 10);
+		Host.Load(29);
+		Near(new Vector3(0, 0, 50), L.Car.transform.position);
+		Assert.Equal(0, PlayerPrefs.GetInt("Restart", 1));
+		Host.Frame();
+		Assert.False(o.Tutorialmenu.activeSelf);
+		Assert.True(L.Task.PedalsObject.activeSelf);
+		Host.Load(29);
+		Near(new Vector3(10, -2.5f, -118), L.Car.transform.position);
+	}
+
+	[Fact]
+	public void FreeModePauseSavesTheCarPoseOnHomeAndMarksARestart ()
+	{
+		LoadLevel(x => { FreeMode(x); PlayerPrefs.SetInt("Free ModeDoneOnce", 1); }, 29);
+		Host.Frame();
+		Tap(L.PauseButton, 1);
+		Assert.False(L.PauseMenu.freeModeButt.activeSelf);
+		Assert.True(L.Car.StopOperating);
+		L.Car.transform.position = new Vector3(3, 0, 4);
+		Tap(L.PauseMenu.HomeButtColl, 1);
+		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+		Assert.Equal(29, PlayerPrefs.GetInt("SavedLevel", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("Restart", 1));
+		Assert.Equal(4, PlayerPrefs.GetFloat("Free ModePosZ", 0));
+
+		Host.Load(29);
+		Host.Frame();
+		Tap(L.PauseButton);
+		Tap(L.PauseMenu.RestartButtColl, 1);
+		Assert.Equal(29, SceneManager.GetActiveScene().buildIndex);
+		Near(new Vector3(0, 0, 50), L.Car.transform.position);
+		Assert.Equal(0, PlayerPrefs.GetInt("Restart", 1));
+	}
+
+	[Fact]
+	public void ModeTriggerShowsItsLevelsMenuWhereOnlyUnlockedLevelsLoad ()
+	{
+		ModeMenu5 menu = null;
+		ModeMenuButton5 button = null;
+		Texture[] textures = { new Texture(), new Texture() };
+		LoadLevel(x =>
+		{
+			FreeMode(x);
+			PlayerPrefs.SetInt("Free ModeDoneOnce", 1);
+			PlayerPrefs.SetInt("Level 1", 20);
+			PlayerPrefs.SetInt("Level 2", 0);
+			button = Button("Mode Button", null, 6, 3, false).gameObject.AddComponent<ModeMenuButton5>();
+			(button.PlayerCarScript, button.ThisCollider, button.ControlsCam) = (x.Car, button.GetComponent<Collider>(), Cam);
+			button.ThisAnimation = button.GetComponent<Animation>();
+			menu = Add<ModeMenu5>("Mode Menu 1", null, false);
+			button.AllModeMenus = new[] { Obj("Mode Menu 0", null, 0, 0, 0, false), menu.gameObject };
+			PosCheck_ModeMenuTrig5 p = x.Car.GetComponent<PosCheck_ModeMenuTrig5>();
+			(p.ModeMenuButt, p.ModeMenuButtRend, p.ButtonTextures) = (button.gameObject, button.GetComponent<Renderer>(), textures);
+			menu.AllLevels = Enumerable.Range(1, 3).Select(i => Button("Level " + i, menu, i * 2 - 4, 0).gameObject).ToArray();
+			menu.CompletedLogos = menu.AllLevels.Select(g => Obj("Done", g.transform, 0, 0, 0, false)).ToArray();
+			menu.LockedLogos = menu.AllLevels.Select(g => Obj("Locked", g.transform, 0, 0, 0, false)).ToArray();
+			(menu.PlayerCarScript, menu.ProgressText, menu.ThisModeMenu, menu.ModeMenuButt, menu.controlscam) = (x.Car, Add<TextMesh>("Progress", menu), menu.gameObject, button.gameObject, Cam);
+			menu.CloseButtColl = Button("Close", menu, 0, 3);
+			menu.CloseButtAnimation = menu.CloseButtColl.GetComponent<Animation>();
+			(menu.AudioSound, menu.AllPosCheckTriggers, menu.SavePosition) = (Add<AudioSource>("Menu Sound", menu), p.AllPosCheckTriggers, p);
+		}, 29);
+		Host.Frames(110);
+		Collider trigger = Button("1", null, 0, 0).gameObject.GetComponent<Collider>();
+		trigger.tag = "modetrigger";
+		L.Car.SendMessage("OnTriggerEnter", trigger);
+		Assert.True(button.gameObject.activeSelf);
+		Assert.Same(textures[1], button.GetComponent<Renderer>().material.mainTexture);
+		Assert.Equal("1", button.tag);
+		L.Car.SendMessage("OnTriggerExit", trigger);
+		Assert.False(button.gameObject.activeSelf);
+		L.Car.SendMessage("OnTriggerEnter", trigger);
+		trigger.gameObject.SetActive(false);
+
+		Tap(button.ThisCollider, 1);
+		Assert.True(menu.gameObject.activeSelf);
+		Assert.False(button.gameObject.activeSelf);
+		Assert.Equal(new[] { "unlocked", "unlocked", "locked" }, menu.AllLevels.Select(g => g.tag));
+		Assert.Equal(new[] { true, false, false }, menu.CompletedLogos.Select(g => g.activeSelf));
+		Assert.Equal(new[] { false, false, true }, menu.LockedLogos.Select(g => g.activeSelf));
+		Assert.Equal("Progress : 1 / 3", menu.ProgressText.text);
+		Assert.True(L.Car.StopOperating);
+		Tap(menu.AllLevels[2].GetComponent<Collider>(), 5);
+		Assert.Equal(29, SceneManager.GetActiveScene().buildIndex);
+		Tap(menu.CloseButtColl, 1);
+		Assert.True(button.gameObject.activeSelf);
+		Assert.False(menu.gameObject.activeSelf);
+
+		Tap(button.ThisCollider, 1);
+		Collider spot = Obj("Spot", null, 0, 0, 50).AddComponent<Collider>();
+		spot.tag = "carposcheck";
+		Obj("Spot Pose", spot, 7, 0, 8);
+		L.Car.SendMessage("OnTriggerEnter", spot);
+		Tap(menu.AllLevels[1].GetComponent<Collider>(), 1);
+		Assert.Equal(7, PlayerPrefs.GetFloat("Free ModePosX", 0));
+		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+	}
 }
