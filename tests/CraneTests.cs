@@ -262,4 +262,83 @@ public class CraneTests
 		Drag(ramp.Bar, 15, 0, 4, 10);
 		Assert.True(ramp.CranePart.localRotation.eulerAngles.x > 2);
 	}
+
+	//A TWO-MACHINE TASK, SAVED AS TASK 1: THE LEVEL'S CAR CARRIES A SINGLE-BAR CRANE
+	static DualMachTask5 Dual (Level x, bool truck)
+	{
+		CarTask5 c = x.Task;
+		GameObject go = Obj("Dual Task", null, 0, 0, 80, false);
+		var d = go.AddComponent<DualMachTask5>();
+		(d.LevelCompleteMenu, d.ThisTaskPoint, d.MainCamScript, d.MiniMap, d.MiniMapScript, d.PedalsObject, d.SteerControls, d.MessageBox, d.PauseButton, d.ControlsCam) = (c.LevelCompleteMenu, go, c.MainCamScript, c.MiniMap, c.MiniMapScript, c.PedalsObject, c.SteerControls, c.MessageBox, c.PauseButton, Cam);
+		(d.SettingMenuScript, d.PauseButtScript, d.ObjectsSaveLoad, d.CamScreenFade, d.Message, d.TaskID, d.NextTaskPoint) = (c.SettingMenuScript, c.PauseButtScript, c.ObjectsSaveLoad, c.CamScreenFade, Obj("Lift And Drive", c.MessageBox.transform, 0, 0, 0, false), 1, Obj("Next Task", null, 0, 0, 0, false));
+		(d.CameraTargetCar, d.CameraDistanceCar, d.PlayerIcon, d.MiniMapInCarIconParent, d.MiniMapInCarIconChild, d.MiniMapTargetIcon) = (c.CameraTarget, 6, c.PlayerIcon, c.MiniMapInCarIconParent, c.MiniMapInCarIconChild, c.MiniMapTargetIcon);
+		(d.PlayerCarScript, d.PlayerCarRB, d.WheelsForSteer, d.NextTaskButt, d.NextTaskButtColl) = (x.Car, x.Car.ThisRigidBody, c.WheelsForSteer, c.NextTaskButt, c.NextTaskButtColl);
+		d.SwitchMachButtColl = Button("Switch Machine", Cam, -2, 3.5f, false);
+		d.SwitchMachButt = d.SwitchMachButtColl.gameObject;
+		d.CraneControlsObject = Obj("Crane Controls", Cam, 0, 0, 0, false);
+		d.CameraTargetCrane = Obj("Crane", x.Car, 0, 2, 0).transform;
+		d.CameraTargetCraneRB = d.CameraTargetCrane.gameObject.AddComponent<Rigidbody>();
+		(d.UsingCraneSingle, d.SingleCraneScript, d.CameraDistanceCrane, d.IsThisCraneTruck) = (true, Single(d.CameraTargetCrane, d.CraneControlsObject, "HoriBL", "RotYY", -90, 90), 8, truck);
+		d.CraneBase = Obj("Crane Base", d.CameraTargetCrane).transform;
+		d.CraneBase.localRotation = Quaternion.Euler(0, 40, 0);
+		d.CraneArmHolder = Obj("Arm Holder", d.CraneBase).transform;
+		d.CraneArmHolder.localRotation = Quaternion.Euler(20, 0, 0);
+		d.ArmBars = new[] { Obj("Arm", d.CraneArmHolder, 0, 0, -1).transform };
+		x.Car.gameObject.AddComponent<SwitchMachButtTrig5>().SwitchMachineButt = d.SwitchMachButt;
+		TaskCompVeichle5 spot = Add<TaskCompVeichle5>("Spot", d);
+		(spot.UsingSwitchTaskButton, spot.SwitchTaskButt, spot.ConnectedTaskObj) = (true, d.NextTaskButt, go);
+		x.Organizer.AllTasks = new[] { c.gameObject, go };
+		PlayerPrefs.SetInt("Level 1", 1);
+		return d;
+	}
+
+	[Fact]
+	public void TwoMachineTaskSwitchesVehicleAndCraneAndACraneTruckWindsBackFirst ()
+	{
+		DualMachTask5 d = null;
+		foreach (bool truck in new[] { false, true })
+		{
+			LoadLevel(x => d = Dual(x, truck));
+			Host.Frames(110);
+			Assert.True(d.SwitchMachButt.activeSelf);
+			Assert.False(L.Car.StopOperating);
+			Collider zone = Obj("Switch Zone", null).AddComponent<Collider>();
+			zone.tag = "switchmachine";
+			L.Car.SendMessage("OnTriggerExit", zone);
+			Assert.False(d.SwitchMachButt.activeSelf);
+			L.Car.SendMessage("OnTriggerEnter", zone);
+			Tap(d.SwitchMachButtColl, 1);
+			Assert.False(d.PedalsObject.activeSelf || d.SteerControls[0].activeSelf || d.MiniMap.activeSelf);
+			Assert.True(d.CraneControlsObject.activeSelf);
+			Assert.Same(d.CameraTargetCrane, L.MainCam.target);
+			Assert.True(L.Car.StopOperating);
+			Assert.False(d.SingleCraneScript.StopOperating);
+
+			Tap(d.SwitchMachButtColl, 1);
+			Assert.Equal(!truck, d.PedalsObject.activeSelf);
+			if (truck)
+			{
+				Host.Frames(800);
+				Assert.Equal(-0.05f, d.ArmBars[0].localPosition.z);
+				Assert.Equal(0, d.CraneBase.localRotation.y);
+				Assert.Equal(0, d.CraneArmHolder.localRotation.x);
+			}
+			Assert.True(d.PedalsObject.activeSelf && d.SteerControls[0].activeSelf && d.MiniMap.activeSelf);
+			Assert.False(d.CraneControlsObject.activeSelf);
+			Assert.Same(L.Car.transform, L.MainCam.target);
+			Assert.True(d.SingleCraneScript.StopOperating);
+			Host.Frames(60);
+			Assert.False(L.Car.StopOperating);
+		}
+
+		foreach (Collider check in L.CarPosChecks)
+		{
+			d.transform.Find("Spot").SendMessage("OnTriggerEnter", check);
+		}
+		Tap(d.NextTaskButtColl, 1);
+		Assert.False(d.SwitchMachButt.activeSelf || d.PedalsObject.activeSelf || d.MiniMap.activeSelf);
+		Assert.True(L.Car.StopOperating);
+		Assert.True(d.NextTaskPoint.activeSelf);
+		Assert.False(d.gameObject.activeSelf);
+	}
 }
