@@ -32,6 +32,9 @@ namespace UnityEngine
 
 		internal static void Record (string what) { Log.Add(what); }
 
+		//THE LIVE OBJECTS OF THAT NAME, AS THE PLAYER HOLDS THEM
+		public static GameObject[] Find (string name) { return Objects.Where(o => o.name == name).ToArray(); }
+
 		//A NEW RUN: NO SCENES, NO OBJECTS, PREFS READ FROM persistentDataPath
 		public static void Reset (string persistentDataPath, int screenWidth, int screenHeight)
 		{

@@ -35,6 +35,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, map);
+			copy.name = source.name + "(Clone)";
 			foreach (Object clone in map.Values)
 			{
 				if (clone is MonoBehaviour)
