@@ -72,6 +72,11 @@ public static class Scene
 		Assert.InRange(actual, expected - within, expected + within);
 	}
 
+	public static void Near (Vector2 expected, Vector2 actual, float within = 0.01f)
+	{
+		Near((Vector3)expected, (Vector3)actual, within);
+	}
+
 	public static void Near (Vector3 expected, Vector3 actual, float within = 0.01f)
 	{
 		Assert.True((expected - actual).magnitude <= within, "expected " + expected + ", got " + actual);
