@@ -122,7 +122,6 @@ namespace UnityEngine
 
 		public string tag { get; set; } = "Untagged";
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return ActiveSelf; } }
 
 		public bool activeInHierarchy

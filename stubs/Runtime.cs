@@ -43,7 +43,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Host.Step; } }
-		public static float time { get { return (float)Host.Now; } }
 	}
 
 	public static class Screen
