@@ -149,12 +149,7 @@ namespace UnityEngine
 			if (!r.Body.MoveNext())
 			{
 				r.Dead = true;
-				r.Owner.Routines.Remove(r);
 				return;
-			}
-			if (!Routines.Contains(r))
-			{
-				Routines.Add(r);
 			}
 			r.Time = r.Body.Current is WaitForSeconds w ? Now + w.Seconds : -1;
 			r.Frame = FrameCount + 1;

@@ -236,7 +236,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		private static readonly Dictionary<(Type, string, int), MethodInfo> Methods = new Dictionary<(Type, string, int), MethodInfo>();
-		internal List<Routine> Routines = new List<Routine>();
 		internal bool Awoken;
 		internal bool IsOn;
 		internal bool Started;
@@ -244,7 +243,6 @@ namespace UnityEngine
 		internal override Component CloneFor (GameObject g)
 		{
 			var m = (MonoBehaviour)base.CloneFor(g);
-			m.Routines = new List<Routine>();
 			m.Awoken = m.IsOn = m.Started = false;
 			return m;
 		}
@@ -257,8 +255,11 @@ namespace UnityEngine
 				return null;
 			}
 			var r = new Routine(this, routine);
-			Routines.Add(r);
 			Host.Advance(r);
+			if (!r.Dead)
+			{
+				Host.Routines.Add(r);
+			}
 			return new Coroutine();
 		}
 
@@ -283,8 +284,7 @@ namespace UnityEngine
 			}
 			if (!live)
 			{
-				Routines.ForEach(r => r.Dead = true);
-				Routines.Clear();
+				Host.Routines.ForEach(r => r.Dead |= r.Owner == this);
 			}
 		}
 
