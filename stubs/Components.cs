@@ -64,7 +64,6 @@ namespace UnityEngine
 
 		public Collider collider { get; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Renderer : Component

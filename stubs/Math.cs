@@ -26,8 +26,6 @@ namespace UnityEngine
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator - (Vector2 a) { return new Vector2(-a.x, -a.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static bool operator == (Vector2 a, Vector2 b) { Vector2 d = a - b; return d.x * d.x + d.y * d.y < 1e-10f; }
 		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -183,7 +181,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		private static float Wrap (float angle)
@@ -346,7 +343,6 @@ namespace UnityEngine
 
 		public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
 		public Vector2 max { get { return new Vector2(x + width, y + height); } }
-		public override string ToString () { return $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})"; }
 	}
 
 	public struct Bounds
