@@ -235,7 +235,7 @@ namespace UnityEngine
 			return Normalize(q);
 		}
 
-		private static Quaternion Normalize (Quaternion q)
+		internal static Quaternion Normalize (Quaternion q)
 		{
 			float m = (float)Math.Sqrt(Dot(q, q));
 			return m < 1e-6f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);

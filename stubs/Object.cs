@@ -342,7 +342,8 @@ namespace UnityEngine
 		private Transform parentTransform;
 
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		private Quaternion localRotationValue = Quaternion.identity;
+		public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = Quaternion.Normalize(value); } }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Transform parent

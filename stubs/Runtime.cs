@@ -139,7 +139,7 @@ namespace UnityEngine
 					{
 						foreach (string[] line in File.ReadAllLines(FilePath).Select(l => l.Split('\t')))
 						{
-							prefs[line[0]] = line[1] == "i" ? int.Parse(line[2], CultureInfo.InvariantCulture) : float.Parse(line[2], CultureInfo.InvariantCulture);
+							prefs[line[0]] = line[1] == "i" ? (object)int.Parse(line[2], CultureInfo.InvariantCulture) : float.Parse(line[2], CultureInfo.InvariantCulture);
 						}
 					}
 				}

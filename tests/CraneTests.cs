@@ -65,12 +65,15 @@ public class CraneTests
 	{
 		Crane5 c = null;
 		ContainerLoaderSensorFwd5 fwd = null;
+		ContainerLoaderSensorBack5 back = null;
 		LoadLevel(x =>
 		{
 			c = Crane(CraneTask(x), ("HoriBL", "MovXX", -2, 2), ("VertMR", "RotYY", -190, 190), ("Rop", "Rope", 0, 0));
 			(c.ContainerLoader, c.ChangeBarAxis[0]) = (true, true);
 			fwd = Add<ContainerLoaderSensorFwd5>("Forward Sensor", c);
 			(fwd.MainScript, fwd.PlayNow, fwd.HitSound) = (c, c.NowPlay, new AudioClip { name = "bump" });
+			back = Add<ContainerLoaderSensorBack5>("Back Sensor", c);
+			(back.MainScript, back.PlayNow) = (c, c.NowPlay);
 		});
 		Host.Frame();
 		var places = new[] { (180, 54), (1226, 360), (54, 360) };
@@ -96,9 +99,14 @@ public class CraneTests
 		Release(c.Bars[0]);
 		Assert.Equal(x, trolley.localPosition.x);
 		fwd.SendMessage("OnTriggerExit", c.Bars[0].GetChild(0).GetComponent<Collider>());
+		back.SendMessage("OnTriggerEnter", c.Bars[0].GetChild(0).GetComponent<Collider>());
 		Drag(c.Bars[0], 15, 0, 4, 20);
 		Release(c.Bars[0]);
 		Assert.True(trolley.localPosition.x > x);
+		x = trolley.localPosition.x;
+		Drag(c.Bars[0], -15, 0, 4, 20);
+		Release(c.Bars[0]);
+		Assert.Equal(x, trolley.localPosition.x);
 
 		Drag(c.Bars[1], 0, -15, 4, 20);
 		Release(c.Bars[1]);

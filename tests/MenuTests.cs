@@ -182,6 +182,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ProgressSavedInOneRunIsContinuedInTheNext ()
+	{
+		LoadLevel();
+		L.LevelComplete.gameObject.SetActive(true);
+		MainMenu5 m = null;
+		Load(() => m = MainMenu(new Texture()), 0, path: Application.persistentDataPath);
+		Host.Frame();
+		Tap(m.ContinueButtColl, 1);
+		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+	}
+
+	[Fact]
 	public void SavedPosesComeBackWithTheirParentsAndABadFileChangesNothing ()
 	{
 		SaveLoadJava5 s = null;
@@ -245,7 +257,7 @@ public class MenuTests
 	public void FreeModePutsTheCarAtItsSavedPoseShowsTheTutorialOnceThenStartsTheGame ()
 	{
 		TaskOrganizerFreeMode5 o = null;
-		LoadLevel(x => o = FreeMode(x), 29);
+		LoadLevel(x => { o = FreeMode(x); x.Wheels[0].tag = "Untagged"; }, 29);
 		Near(new Vector3(59, -2.5f, -118), L.Car.transform.position);
 		Near(180, L.Car.transform.eulerAngles.y);
 		Host.Frame();
@@ -285,6 +297,11 @@ public class MenuTests
 		Host.Frame();
 		Tap(L.PauseButton, 1);
 		Assert.False(L.PauseMenu.freeModeButt.activeSelf);
+		Tap(L.PauseMenu.SettingsMenuButtColl, 1);
+		Assert.False(L.Task.PedalsObject.activeSelf || L.SteerControls[0].activeSelf);
+		Tap(L.Settings.AllColliders[1], 1);
+		Tap(L.Settings.AllColliders[4], 2);
+		Assert.True(L.Task.PedalsObject.activeSelf && L.SteerControls[1].activeSelf);
 		Assert.True(L.Car.StopOperating);
 		L.Car.transform.position = new Vector3(3, 0, 4);
 		Tap(L.PauseMenu.HomeButtColl, 1);

@@ -11,10 +11,10 @@ public static class Scene
 	public static Camera Cam;
 	public static Level L;
 
-	//A NEW RUN WITH BUILD INDICES 0..29 ("Main Menu", "Level 1".., "Free Mode"); build MAKES THE ONE LOADED
-	public static void Load (Action build, int index = 1, int width = 1280, int height = 720)
+	//A NEW RUN (ON path's PREFS IF GIVEN) WITH BUILD INDICES 0..29 ("Main Menu", "Level 1".., "Free Mode"); build MAKES THE ONE LOADED
+	public static void Load (Action build, int index = 1, int width = 1280, int height = 720, string path = null)
 	{
-		Host.Reset(Directory.CreateTempSubdirectory("drivesim").FullName, width, height);
+		Host.Reset(path ?? Directory.CreateTempSubdirectory("drivesim").FullName, width, height);
 		for (int i = 0; i < 30; i++)
 		{
 			Host.AddScene(i == 0 ? "Main Menu" : i == 29 ? "Free Mode" : "Level " + i, i == index ? build : () => { });

@@ -234,28 +234,34 @@ public class TaskTests
 	[Fact]
 	public void LoaderTruckStopsOnFourLoaderChecksUnloadsThenDrivesOn ()
 	{
-		JobCompPassLugg5 j = null;
-		Level l = LoadLevel(x =>
+		foreach (var (luggage, tag, other) in new[] { (true, "luggageloader", "passengerloader"), (false, "passengerloader", "luggageloader") })
 		{
-			j = Add<JobCompPassLugg5>("Luggage Loader", x.Car);
-			Transform prefabs = Obj("Prefabs", null, 0, 0, 0, false).transform;
-			(j.VeichleScript, j.StartPoint, j.EndPoint, j.Speed, j.LuggageLoader) = (x.Car, Obj("Start", null, 0, 0, 60).transform, Obj("End", null, 0, 2, 60).transform, 5, true);
-			(j.ObjectsToMove, j.LuggageOnDolly, j.BeltRenderer) = (new[] { Obj("Bag 0", prefabs).transform, Obj("Bag 1", prefabs).transform }, new[] { Obj("Dolly Bag 0", null, 0, 0, 0, false), Obj("Dolly Bag 1", null, 0, 0, 0, false) }, Add<Renderer>("Belt"));
-		});
-		OpenTask(l);
-		Enter(j, "OnTriggerEnter", Tagged("luggageloader"), Tagged("luggageloader"), Tagged("luggageloader"), Tagged("passengerloader"));
-		Assert.False(l.Car.StopOperating);
-		Enter(j, "OnTriggerEnter", Tagged("luggageloader"));
-		Assert.True(l.Car.StopOperating);
-		Host.Frames(30);
-		Assert.True(j.LuggageOnDolly[0].activeSelf);
-		Assert.False(j.LuggageOnDolly[1].activeSelf);
-		Assert.True(j.BeltRenderer.material.GetTextureOffset("_MainTex").y < 1);
-		Host.Frames(45);
-		Assert.True(j.LuggageOnDolly[1].activeSelf);
-		Assert.True(l.Car.StopOperating);
-		Host.Frames(55);
-		Assert.False(l.Car.StopOperating);
+			JobCompPassLugg5 j = null;
+			Level l = LoadLevel(x =>
+			{
+				j = Add<JobCompPassLugg5>("Loader", x.Car);
+				Transform prefabs = Obj("Prefabs", null, 0, 0, 0, false).transform;
+				(j.VeichleScript, j.StartPoint, j.EndPoint, j.Speed, j.LuggageLoader) = (x.Car, Obj("Start", null, 0, 0, 60).transform, Obj("End", null, 0, 2, 60).transform, 5, luggage);
+				(j.ObjectsToMove, j.LuggageOnDolly, j.BeltRenderer) = (new[] { Obj("Load 0", prefabs).transform, Obj("Load 1", prefabs).transform }, new[] { Obj("Dolly Bag 0", null, 0, 0, 0, false), Obj("Dolly Bag 1", null, 0, 0, 0, false) }, Add<Renderer>("Belt"));
+			});
+			OpenTask(l);
+			Enter(j, "OnTriggerEnter", Tagged(tag), Tagged(tag), Tagged(tag), Tagged(other));
+			Assert.False(l.Car.StopOperating);
+			Enter(j, "OnTriggerEnter", Tagged(tag));
+			Assert.True(l.Car.StopOperating);
+			Host.Frames(10);
+			Near(new Vector3(0, 1, 60), Host.Find("Load 0(Clone)")[0].transform.position, 0.11f);
+			Host.Frames(20);
+			Assert.Empty(Host.Find("Load 0(Clone)"));
+			Assert.Equal(luggage, j.LuggageOnDolly[0].activeSelf);
+			Assert.False(j.LuggageOnDolly[1].activeSelf);
+			Near(luggage ? 0.7f : 0, j.BeltRenderer.material.GetTextureOffset("_MainTex").y);
+			Host.Frames(45);
+			Assert.Equal(luggage, j.LuggageOnDolly[1].activeSelf);
+			Assert.True(l.Car.StopOperating);
+			Host.Frames(55);
+			Assert.False(l.Car.StopOperating);
+		}
 	}
 
 	[Fact]

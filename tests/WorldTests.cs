@@ -57,7 +57,7 @@ public class WorldTests
 		Load(() =>
 		{
 			p = Add<AIAeroplane5>("Plane");
-			(p.ThisPlane, p.Waypoints) = (p.transform, Points((0, 100), (100, 100)));
+			(p.ThisPlane, p.Waypoints) = (p.transform, Points((0, 20), (100, 20)));
 		});
 		Host.Frames(11);
 		Near(0.22f, p.ThisPlane.position.z, 0.001f);
@@ -77,6 +77,8 @@ public class WorldTests
 		p.SendMessage("OnTriggerEnter", Tagged("planedown"));
 		Host.Frames(300);
 		Near(0, p.ThisPlane.forward.y, 0.01f);
+		Near(Vector3.right, p.ThisPlane.forward);
+		Near(new Vector3(19.82f, 0, 19.52f), p.ThisPlane.position);
 	}
 
 	[Fact]
@@ -176,6 +178,7 @@ public class WorldTests
 		Rigidbody[] bodies = null;
 		GameObject[] wheels = null;
 		WindUpCrane5 wind = null;
+		Transform tip = null;
 		Load(() =>
 		{
 			bodies = new[] { Add<Rigidbody>("Kinematic"), Add<Rigidbody>("Unkinematic") };
@@ -190,6 +193,8 @@ public class WorldTests
 			wind = Add<WindUpCrane5>("Wind Up");
 			(wind.CraneBase, wind.ArmBars) = (Obj("Base", null).transform, new[] { Obj("Arm", null, 0, 0, -0.5f).transform });
 			wind.CraneArmHolder = Obj("Holder", wind.CraneBase).transform;
+			tip = Obj("Tip", Obj("Hook", wind.CraneArmHolder, 0, 0, 10).transform, 0, 0, 5).transform;
+			tip.parent.localRotation = Quaternion.Euler(0, 90, 0);
 			(wind.CraneBase.localRotation, wind.CraneArmHolder.localRotation) = (Quaternion.Euler(0, 10, 0), Quaternion.Euler(6, 0, 0));
 		});
 		Host.Frames(300);
@@ -202,5 +207,6 @@ public class WorldTests
 		Assert.Equal(-0.05f, wind.ArmBars[0].localPosition.z);
 		Assert.Equal(0, wind.CraneBase.localRotation.y);
 		Assert.Equal(0, wind.CraneArmHolder.localRotation.x);
+		Near(new Vector3(5, 0, 10), tip.position);
 	}
 }
