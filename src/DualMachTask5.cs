@@ -18,6 +18,7 @@ public class DualMachTask5 : MonoBehaviour
 	public GameObject[] SteerControls;
 	int steerid;
 	bool UsingCrane;
+	bool winding;
 	public GameObject MessageBox;
 	public GameObject PauseButton;
 	public Camera ControlsCam;
@@ -168,7 +169,11 @@ public class DualMachTask5 : MonoBehaviour
 	public void SwitchMachine() 
 	{
 		if(UsingCrane && IsThisCraneTruck)
-			StartCoroutine(windupcrane());
+		{
+			if(!winding)
+				StartCoroutine(windupcrane());
+			winding = true;
+		}
 		else if(UsingCrane)
 			SwitchToCar();
 		else if(!UsingCrane)
@@ -285,6 +290,7 @@ public class DualMachTask5 : MonoBehaviour
 				CraneArmHolder.localRotation.w);
 			yield return null;
 		}	
+		winding = false;
 		SwitchToCar();
 
 	}

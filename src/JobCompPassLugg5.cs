@@ -60,7 +60,7 @@ public class JobCompPassLugg5 : MonoBehaviour
     public virtual void OnTriggerEnter(Collider coll) {
         if (coll.gameObject.tag == TagToCheck) {
             CollisionCount++;
-            if (CollisionCount == 4) {
+            if (CollisionCount == 4 && Count < MaxObjects) {
                 this.AllDone();
             }
         }

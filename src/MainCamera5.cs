@@ -79,6 +79,7 @@ public class MainCamera5 : MonoBehaviour
 					{
 						dirvector.z = dirvector.z + Time.deltaTime * 15;
 					}
+					dirvector.z = Mathf.Clamp(dirvector.z,MinPinchZoomDist,MaxPinchZoomDist);
 				}
 				prevDist = curDist;
 			}

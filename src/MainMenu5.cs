@@ -151,6 +151,7 @@ public class MainMenu5 : MonoBehaviour
 
 	public virtual IEnumerator LoadingNew(Animation animation, int LevelToLoad)
 	{
+		TouchEnabled = false;
 		LoadLevelSign.SetActive(true);
 		ButtonSound.Play();
 		animation.Play();

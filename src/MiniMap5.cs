@@ -73,7 +73,7 @@ public class MiniMap5 : MonoBehaviour
                         Vector3 ButtPos = controlscam.WorldToViewportPoint(closebuttonT.position);
                         ButtPos.x = minicam.rect.max.x - 0.025f; ButtPos.y = minicam.rect.max.y - 0.05f;
                         closebuttonT.position = controlscam.ViewportToWorldPoint(ButtPos);
-                        InCarIconChild.localPosition = TargetIconPos;
+                        InCarIconChild.position = TargetIconPos;
                         fullscreen = true;
 
                     }

@@ -84,7 +84,7 @@ public class MiniMapFreeMode5 : MonoBehaviour
                         Vector3 ButtPos = controlscam.WorldToViewportPoint(closebuttonT.position);
                         ButtPos.x = minicam.rect.max.x - 0.025f; ButtPos.y = minicam.rect.max.y - 0.05f;
                         closebuttonT.position = controlscam.ViewportToWorldPoint(ButtPos);
-                        for (int j = 0; j < Total; j++) InCarIconChilds[j].localPosition = TargetIconsPos[j];
+                        for (int j = 0; j < Total; j++) InCarIconChilds[j].position = TargetIconsPos[j];
                         fullscreen = true;
 
                     }

@@ -65,6 +65,7 @@ public class ModeMenu5 : MonoBehaviour
 		}
 		ProgressText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Progress : ", Progress), " / "), Extensions.get_length(AllLevels));
 		AllLevels[0].tag = "unlocked";
+		LockedLogos[0].SetActive(false);
 		PlayerCarScript.StopTheVeichle();
 	}
 

@@ -36,6 +36,7 @@ public class PosCheck_ModeMenuTrig5 : MonoBehaviour
     public virtual void OnTriggerExit(Collider collision)
     {
         if (collision.gameObject.tag == "modetrigger" && ModeMenuButt) ModeMenuButt.SetActive(false);
+        else if (collision.gameObject.tag == "carposcheck") colliding = false;
     }
 
     public virtual void SetPosAndRot()

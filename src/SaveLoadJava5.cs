@@ -37,6 +37,7 @@ using System.IO;
   
   	for(var x=0;x<arraylength;x++)
   	{
+	data.gotparentsequence[x]=99;
 	if(AllObjects[x].parent)
 		{
 	  	for(var y=0;y<AllParents.Length;y++)

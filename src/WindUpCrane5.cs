@@ -16,8 +16,9 @@ public class WindUpCrane5 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Input.GetKey(KeyCode.A))
+		if(Input.GetKey(KeyCode.A) && !windingup)
 		{
+			windingup = true;
 			StartCoroutine(windupcrane());
 		}
 
@@ -56,5 +57,6 @@ public class WindUpCrane5 : MonoBehaviour {
 			CraneArmHolder.localRotation = newss;
 			yield return null;
 		}
+		windingup = false;
 	}
 }

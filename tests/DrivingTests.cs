@@ -158,6 +158,7 @@ public class DrivingTests
 		Assert.Equal(0.9f, mini.rect.width);
 		Assert.Equal(75, mini.orthographicSize);
 		Assert.True(MainCamera5.minimapfing);
+		Near(l.Task.MiniMapTargetIcon.position, l.Task.MiniMapInCarIconChild.position);
 		Vector3 corner = Cam.WorldToViewportPoint(l.MiniMap.closebuttonT.position);
 		Near(0.925f, corner.x);
 		Near(0.9f, corner.y);
@@ -197,6 +198,8 @@ public class DrivingTests
 			m.minicamT = m.minicam.transform;
 			m.minicamcollobjcoll = Button("Mini Map Collider", null, 0, 0);
 			m.minicamcollobjT = m.minicamcollobjcoll.transform;
+			(m.minicamcollobj, m.minicammask, m.minicamoutline, m.minicamborderline) = (m.minicamcollobjcoll.gameObject, Obj("Mask", null), Obj("Outline", null), Obj("Border", null));
+			m.closebuttonT = (m.closebuttonGO = Obj("Close", null)).transform;
 			m.InCarIconParents = new[] { Obj("Parent 0", m.PlayerCar).transform, Obj("Parent 1", m.PlayerCar).transform };
 			m.InCarIconChilds = m.InCarIconParents.Select(p => Obj("Icon", p).transform).ToArray();
 			m.TargetIconsT = new[] { Obj("Target 0", null, 0, 0, 90).transform, Obj("Target 1", null, 40, 0, 50).transform };
@@ -215,6 +218,8 @@ public class DrivingTests
 		m.TargetIconsT[1].SendMessage("OnBecameInvisible");
 		Host.Frame();
 		Near(Vector3.right, m.InCarIconParents[1].forward);
+		Tap(m.minicamcollobjcoll);
+		Near(m.TargetIconsT[1].position, m.InCarIconChilds[1].position);
 	}
 
 	[Fact]

@@ -377,6 +377,10 @@ public class MenuTests
 		spot.tag = "carposcheck";
 		Obj("Spot Pose", spot, 7, 0, 8);
 		L.Car.SendMessage("OnTriggerEnter", spot);
+		L.Car.SendMessage("OnTriggerExit", spot);
+		Tap(menu.AllLevels[1].GetComponent<Collider>());
+		Assert.Equal(L.Car.transform.position.x, PlayerPrefs.GetFloat("Free ModePosX", 0));
+		L.Car.SendMessage("OnTriggerEnter", spot);
 		Tap(menu.AllLevels[1].GetComponent<Collider>(), 1);
 		Assert.Equal(7, PlayerPrefs.GetFloat("Free ModePosX", 0));
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);

@@ -118,6 +118,9 @@ public class TaskTests
 		Enter(s, "OnTriggerEnter", slabs[0].GetComponent<Collider>());
 		Assert.Equal("1 / 2", s.SlabsCounterText.text);
 		Assert.True(s.Message.activeSelf);
+		Enter(s, "OnTriggerExit", slabs[0].GetComponent<Collider>());
+		Enter(s, "OnTriggerEnter", slabs[0].GetComponent<Collider>());
+		Assert.Equal("1 / 2", s.SlabsCounterText.text);
 		Host.Frames(101);
 		Assert.False(s.Message.activeSelf);
 		Enter(loader, "OnTriggerEnter", Tagged("loader"));
@@ -260,6 +263,9 @@ public class TaskTests
 			Assert.Equal(luggage, j.LuggageOnDolly[1].activeSelf);
 			Assert.True(l.Car.StopOperating);
 			Host.Frames(55);
+			Assert.False(l.Car.StopOperating);
+			Enter(j, "OnTriggerExit", Tagged(tag));
+			Enter(j, "OnTriggerEnter", Tagged(tag));
 			Assert.False(l.Car.StopOperating);
 		}
 	}

@@ -203,6 +203,8 @@ public class WorldTests
 		Assert.True(wheels.Take(6).All(w => !w.activeSelf) && wheels.Skip(6).All(w => w.activeSelf));
 		Assert.Equal(-0.5f, wind.ArmBars[0].localPosition.z);
 		Host.Frame(new[] { KeyCode.A }, null);
+		Host.Frame(new[] { KeyCode.A }, null);
+		Near(-0.5f + 0.2f * Time.deltaTime, wind.ArmBars[0].localPosition.z, 1e-4f);
 		Host.Frames(400);
 		Assert.Equal(-0.05f, wind.ArmBars[0].localPosition.z);
 		Assert.Equal(0, wind.CraneBase.localRotation.y);
