@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class AIAeroplane5 : MonoBehaviour
@@ -33,7 +32,7 @@ public class AIAeroplane5 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		TotalWaypoints = Extensions.get_length(Waypoints);
+		TotalWaypoints = Waypoints.Length;
 		i = 0;
 		WaypointsPos = new Vector3[TotalWaypoints];
 		for (int j = 0; j < TotalWaypoints; j++)

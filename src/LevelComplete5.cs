@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -85,9 +84,9 @@ public class LevelComplete5 : MonoBehaviour
 	{
 		MainCamera5.menuopen = true;
 		PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, 20);
-		PlayerPrefs.SetInt(RuntimeServices.op_Addition(SceneManager.GetActiveScene().name, "DoneOnce"), 1);
+		PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "DoneOnce", 1);
 		int num = SceneManager.GetActiveScene().buildIndex + 1;
-		string text = RuntimeServices.op_Addition("Level ", num);
+		string text = "Level " + num;
 		if (LastLevel)
 		{
 			PlayerPrefs.SetInt("SavedLevel", 29);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityScript.Lang;
 
 [Serializable]
 public class ModeMenu5 : MonoBehaviour
@@ -44,14 +42,14 @@ public class ModeMenu5 : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
-		AllLevelsLength = Extensions.get_length(AllLevels);
+		AllLevelsLength = AllLevels.Length;
 		Progress = 0;
-		for (int i = 0; i < Extensions.get_length(AllLevels); i++)
+		for (int i = 0; i < AllLevels.Length; i++)
 		{
 			if (PlayerPrefs.HasKey(AllLevels[i].name))
 			{
 				AllLevels[i].tag = "unlocked";
-				if (PlayerPrefs.GetInt(AllLevels[i].name, 0) == 20 || PlayerPrefs.GetInt(RuntimeServices.op_Addition(AllLevels[i].name, "DoneOnce"), 0) == 1)
+				if (PlayerPrefs.GetInt(AllLevels[i].name, 0) == 20 || PlayerPrefs.GetInt(AllLevels[i].name + "DoneOnce", 0) == 1)
 				{
 					CompletedLogos[i].SetActive(true);
 					Progress++;
@@ -63,7 +61,7 @@ public class ModeMenu5 : MonoBehaviour
 				LockedLogos[i].SetActive(true);
 			}
 		}
-		ProgressText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Progress : ", Progress), " / "), Extensions.get_length(AllLevels));
+		ProgressText.text = "Progress : " + Progress + " / " + AllLevels.Length;
 		AllLevels[0].tag = "unlocked";
 		LockedLogos[0].SetActive(false);
 		PlayerCarScript.StopTheVeichle();

@@ -2,7 +2,6 @@ using System;
 
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class WayPoints5 : MonoBehaviour
@@ -32,14 +31,14 @@ public class WayPoints5 : MonoBehaviour
 	public virtual void Awake()
 	{
 		normalcarspeed = carspeed;
-		totalcars = Extensions.get_length(carsT);
-		waypointspos = new Vector3[Extensions.get_length(waypoints)];
-		for (int i = 0; i < Extensions.get_length(waypoints); i++)
+		totalcars = carsT.Length;
+		waypointspos = new Vector3[waypoints.Length];
+		for (int i = 0; i < waypoints.Length; i++)
 		{
 			ref Vector3 vector = ref waypointspos[i];
 			vector = waypoints[i].position;
 		}
-		totalwaypoints = Extensions.get_length(waypointspos);
+		totalwaypoints = waypointspos.Length;
 	}
 
 	public virtual void FixedUpdate()

@@ -215,21 +215,3 @@ namespace UnityEngine.UI
 	{
 	}
 }
-
-namespace Boo.Lang.Runtime
-{
-	//STAND-IN FOR THE UNITYSCRIPT RUNTIME'S STRING ADDITION
-	public static class RuntimeServices
-	{
-		public static string op_Addition (string lhs, object rhs) { return lhs + rhs; }
-	}
-}
-
-namespace UnityScript.Lang
-{
-	//STAND-IN FOR THE UNITYSCRIPT RUNTIME'S ARRAY LENGTH
-	public static class Extensions
-	{
-		public static int get_length (Array a) { return a.Length; }
-	}
-}
