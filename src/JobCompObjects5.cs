@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class JobCompObjects5 : MonoBehaviour
@@ -55,7 +52,4 @@ public class JobCompObjects5 : MonoBehaviour
         TotalObjectsCount.EnableGuideMarkBox();
         ThisObject.SetActive(false);
     }
-    public virtual void Main() {
-    }
-
 }

@@ -1,9 +1,5 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class JobCompPassLugg5 : MonoBehaviour
@@ -110,7 +106,4 @@ public class JobCompPassLugg5 : MonoBehaviour
             StartCoroutine(VeichleScript.StartTheVeichle());
         }
     }
-    public virtual void Main() {
-    }
-
 }

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class LoaderCheckCollider5 : MonoBehaviour
@@ -20,7 +18,4 @@ public class LoaderCheckCollider5 : MonoBehaviour
             TaskCompSlabScript.TaskCanFinish = true;
         }
     }
-    public virtual void Main() {
-    }
-
 }

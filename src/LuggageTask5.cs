@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class LuggageTask5 : MonoBehaviour
@@ -98,7 +95,4 @@ public class LuggageTask5 : MonoBehaviour
 
         }
     }
-    public virtual void Main() {
-    }
-
 }

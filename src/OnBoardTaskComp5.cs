@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class OnBoardTaskComp5 : MonoBehaviour
@@ -14,7 +12,4 @@ public class OnBoardTaskComp5 : MonoBehaviour
 
         }
     }
-    public virtual void Main() {
-    }
-
 }

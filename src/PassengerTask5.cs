@@ -1,10 +1,6 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 [Serializable]
 public class PassengerTask5 : MonoBehaviour
@@ -105,7 +101,4 @@ public class PassengerTask5 : MonoBehaviour
             gameObject.SetActive(false);
         }
     }
-    public virtual void Main() {
-    }
-
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System.Collections;
 
 [System.Serializable] public class TaskCompVeichle5 : MonoBehaviour {

@@ -207,11 +207,3 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene (string sceneName) { Host.Pending = Host.IndexOf(sceneName); }
 	}
 }
-
-namespace UnityEngine.UI
-{
-	//MARKER ONLY: THE SCRIPTS IMPORT THIS NAMESPACE BUT USE NONE OF ITS TYPES
-	internal static class Marker
-	{
-	}
-}
