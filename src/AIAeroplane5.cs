@@ -37,8 +37,7 @@ public class AIAeroplane5 : MonoBehaviour
 		WaypointsPos = new Vector3[TotalWaypoints];
 		for (int j = 0; j < TotalWaypoints; j++)
 		{
-			ref Vector3 vector = ref WaypointsPos[j];
-			vector = Waypoints[j].position;
+			WaypointsPos[j] = Waypoints[j].position;
 		}
 		CurrrentSpeed = MinSpeed;
 	}

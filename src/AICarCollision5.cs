@@ -8,7 +8,7 @@ public class AICarCollision5 : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		if ((bool)collision.collider)
+		if (collision.collider)
 		{
 			mainscript.stopcar();
 		}
@@ -16,7 +16,7 @@ public class AICarCollision5 : MonoBehaviour
 
 	public virtual void OnCollisionExit(Collision collision)
 	{
-		if ((bool)collision.collider)
+		if (collision.collider)
 		{
 			StartCoroutine(mainscript.movecar());
 		}

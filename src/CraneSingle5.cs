@@ -241,10 +241,9 @@ public class CraneSingle5 : MonoBehaviour
 	}
 	public void TouchFinished()
 	{
-		int newPo = 0;
-		Vector3 ThLocPo = Thumb.localPosition;
-		ThLocPo.x = newPo;
-		Thumb.localPosition = ThLocPo;
+		Vector3 thumbPos = Thumb.localPosition;
+		thumbPos.x = 0;
+		Thumb.localPosition = thumbPos;
 
 		BarThumbDir = 0;
 

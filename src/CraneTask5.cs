@@ -72,8 +72,7 @@ public class CraneTask5 : MonoBehaviour
 
         if(IsThisCraneTruck)
         {
-			PlayerCar5 PlayerCarScript;
-			PlayerCarScript = (PlayerCar5)CraneBase.parent.parent.GetComponent("PlayerCar5");
+			PlayerCar5 PlayerCarScript = (PlayerCar5)CraneBase.parent.parent.GetComponent("PlayerCar5");
 			PlayerCarScript.StopTheVeichle();
 			MainCamScript.CancelAllTouches();
         }

@@ -10,7 +10,7 @@ public class CurvePointShow : MonoBehaviour
 	{
 		Gizmos.color = Color.green;
 		Gizmos.DrawCube(transform.position, new Vector3(0.2f, 0.2f, 0.2f));
-		if ((bool)next)
+		if (next)
 		{
 			Gizmos.color = Color.green;
 			Gizmos.DrawLine(transform.position, next.position);

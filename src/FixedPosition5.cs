@@ -60,8 +60,7 @@ public class FixedPosition5 : MonoBehaviour
         int YAxisRenderer = (int)Mathf.Abs(posEnd.y - posStart.y);
         float ScreenWidth = Screen.width;
         float ScreenHeight = Screen.height;
-        int XAxisAdd;
-        XAxisAdd = default(int);
+        int XAxisAdd = 0;
         if (!ThisIsIpad)
         {
             XAxisAdd = (int)(XAxisDist / 100 * ScreenHeight);
@@ -74,8 +73,7 @@ public class FixedPosition5 : MonoBehaviour
             }
         }
         XAxisAdd = XAxisRenderer / 2 + XAxisAdd;
-        int YAxisAdd;
-        YAxisAdd = default(int);
+        int YAxisAdd = 0;
         if (!ThisIsIpad)
         {
             YAxisAdd = (int)(YAxisDist / 100 * ScreenHeight);
@@ -89,68 +87,65 @@ public class FixedPosition5 : MonoBehaviour
         }
         YAxisAdd = YAxisRenderer / 2 + YAxisAdd;
         Vector3 newpos = ControlsCam.WorldToScreenPoint(ThisTransform.position);
-        int PosX;
-        PosX = default(int);
-        int PosY;
-        PosY = default(int);
-        SelectedPosition position = SelectPosition;
-        if (position == SelectedPosition.TopLeft)
+        int PosX = 0;
+        int PosY = 0;
+        if (SelectPosition == SelectedPosition.TopLeft)
         {
             PosX = XAxisAdd;
             PosY = (int)(ScreenHeight - YAxisAdd);
         }
         else
         {
-            if (position == SelectedPosition.TopRight)
+            if (SelectPosition == SelectedPosition.TopRight)
             {
                 PosX = (int)(ScreenWidth - XAxisAdd);
                 PosY = (int)(ScreenHeight - YAxisAdd);
             }
             else
             {
-                if (position == SelectedPosition.BottomLeft)
+                if (SelectPosition == SelectedPosition.BottomLeft)
                 {
                     PosX = XAxisAdd;
                     PosY = YAxisAdd;
                 }
                 else
                 {
-                    if (position == SelectedPosition.BottomRight)
+                    if (SelectPosition == SelectedPosition.BottomRight)
                     {
                         PosX = (int)(ScreenWidth - XAxisAdd);
                         PosY = YAxisAdd;
                     }
                     else
                     {
-                        if (position == SelectedPosition.InTheMiddle)
+                        if (SelectPosition == SelectedPosition.InTheMiddle)
                         {
                             PosX = (int)(ScreenWidth / 2);
                             PosY = (int)(ScreenHeight / 2);
                         }
                         else
                         {
-                            if (position == SelectedPosition.BottomMiddle)
+                            if (SelectPosition == SelectedPosition.BottomMiddle)
                             {
                                 PosX = (int)(ScreenWidth / 2);
                                 PosY = YAxisAdd;
                             }
                             else
                             {
-                                if (position == SelectedPosition.TopMiddle)
+                                if (SelectPosition == SelectedPosition.TopMiddle)
                                 {
                                     PosX = (int)(ScreenWidth / 2);
                                     PosY = (int)(ScreenHeight - YAxisAdd);
                                 }
                                 else
                                 {
-                                    if (position == SelectedPosition.LeftMiddle)
+                                    if (SelectPosition == SelectedPosition.LeftMiddle)
                                     {
                                         PosX = XAxisAdd;
                                         PosY = (int)(ScreenHeight / 2);
                                     }
                                     else
                                     {
-                                        if (position == SelectedPosition.RightMiddle)
+                                        if (SelectPosition == SelectedPosition.RightMiddle)
                                         {
                                             PosX = (int)(ScreenWidth - XAxisAdd);
                                             PosY = (int)(ScreenHeight / 2);

@@ -41,7 +41,7 @@ public class JobCompPassLugg5 : MonoBehaviour
             TagToCheck = "passengerloader";
         }
         texture = BeltRenderer.material;
-        MaxObjects = (float)(this.ObjectsToMove.Length);
+        MaxObjects = this.ObjectsToMove.Length;
         StartPos = StartPoint.position;
         EndPos = EndPoint.position;
     }

@@ -40,8 +40,7 @@ public class LevelComplete5 : MonoBehaviour
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			if (!Physics.Raycast(ray, out hitInfo, 10f))
 			{
 				continue;

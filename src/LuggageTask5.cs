@@ -44,7 +44,7 @@ public class LuggageTask5 : MonoBehaviour
     public virtual void OnEnable() {
         CamScreenFade.SetActive(true);
         texture = BeltRenderer.material;
-        MaxObjects = (float)(this.ObjectsToMove.Length);
+        MaxObjects = this.ObjectsToMove.Length;
         StartPos = StartPoint.position;
         EndPos = EndPoint.position;
         PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, TaskID);

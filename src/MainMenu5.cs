@@ -87,8 +87,7 @@ public class MainMenu5 : MonoBehaviour
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = MainCam.ScreenPointToRay(touch.position);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			if (!Physics.Raycast(ray, out hitInfo, 10f))
 			{
 				continue;
@@ -142,8 +141,7 @@ public class MainMenu5 : MonoBehaviour
 		yield return new WaitForSeconds(animation.clip.length);
 		while (MainCamT.position != NextPosition)
 		{
-			float num = Time.deltaTime * MovingSpeed;
-			MainCamT.position = Vector3.MoveTowards(MainCamT.position, NextPosition, num);
+			MainCamT.position = Vector3.MoveTowards(MainCamT.position, NextPosition, Time.deltaTime * MovingSpeed);
 			yield return null;
 		}
 		TouchEnabled = true;

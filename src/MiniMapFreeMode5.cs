@@ -43,7 +43,6 @@ public class MiniMapFreeMode5 : MonoBehaviour
 
         float TotalSize = 0.333f;
         float ReSizeCamRect = Screen.height * TotalSize;
-        float CalculatedX = ReSizeCamRect;
         float CalculatedY = ReSizeCamRect / Screen.width;
         float XValue = (0.99f) - CalculatedY;
         float YValue = (0.99f) - TotalSize;
@@ -107,14 +106,10 @@ public class MiniMapFreeMode5 : MonoBehaviour
 
         if (!fullscreen)
         {
-            float galat = PlayerCar.position.x;
-            Vector3 galatve = minicamT.position;
-            galatve.x = galat;
-            Vector3 galatveT = minicamT.position = galatve;
-            float ghalat = PlayerCar.position.z;
-            Vector3 ghalatve = minicamT.position;
-            ghalatve.z = ghalat;
-            Vector3 ghalatveT = minicamT.position = ghalatve;
+            Vector3 campos = minicamT.position;
+            campos.x = PlayerCar.position.x;
+            campos.z = PlayerCar.position.z;
+            minicamT.position = campos;
 
             for (int i = 0; i < InCarIconParents.Length; i++)if (!CamCanSee[i])
             {

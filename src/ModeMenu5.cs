@@ -69,13 +69,11 @@ public class ModeMenu5 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		ModeMenu5 modeMenu = this;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = controlscam.ScreenPointToRay(touch.position);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			if (!Physics.Raycast(ray, out hitInfo, 10f))
 			{
 				continue;
@@ -84,11 +82,11 @@ public class ModeMenu5 : MonoBehaviour
 			{
 				if (hitInfo.collider.gameObject.tag == "unlocked")
 				{
-					StartCoroutine(modeMenu.LoadingNewLevel((Animation)hitInfo.collider.gameObject.GetComponent(typeof(Animation)), hitInfo.collider.gameObject.name));
+					StartCoroutine(LoadingNewLevel((Animation)hitInfo.collider.gameObject.GetComponent(typeof(Animation)), hitInfo.collider.gameObject.name));
 				}
 				else if (hitInfo.collider == CloseButtColl)
 				{
-					StartCoroutine(modeMenu.CloseThis());
+					StartCoroutine(CloseThis());
 				}
 			}
 		}

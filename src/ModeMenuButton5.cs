@@ -19,16 +19,14 @@ public class ModeMenuButton5 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		ModeMenuButton5 modeMenuButton = this;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = ControlsCam.ScreenPointToRay(touch.position);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			if (Physics.Raycast(ray, out hitInfo, 10f) && touch.phase == TouchPhase.Began && hitInfo.collider == ThisCollider)
 			{
-				StartCoroutine(modeMenuButton.DoWork());
+				StartCoroutine(DoWork());
 			}
 		}
 	}

@@ -45,13 +45,13 @@ public class PassengerTask5 : MonoBehaviour
 
     public virtual void OnEnable() {
         CamScreenFade.SetActive(true);
-        TotalWaypoints = (int)(this.Waypoints.Length);
+        TotalWaypoints = this.Waypoints.Length;
         WaypointsPos = new Vector3[TotalWaypoints];
         for (i = 0; i < TotalWaypoints; ++i) {
             WaypointsPos[i] = Waypoints[i].position;
         }
         i = 0;
-        MaxObjects = (System.Single)(this.ObjectsToMove.Length);
+        MaxObjects = this.ObjectsToMove.Length;
         StartPos = StartPoint.position;
         EndPos = WaypointsPos[TotalWaypoints - 1];
         PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, TaskID);

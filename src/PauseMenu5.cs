@@ -64,13 +64,11 @@ public class PauseMenu5 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		PauseMenu5 pauseMenu = this;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch touch = Input.GetTouch(i);
 			Ray ray = controlscam.ScreenPointToRay(touch.position);
-			RaycastHit hitInfo;
-			hitInfo = default(RaycastHit);
+			RaycastHit hitInfo = default(RaycastHit);
 			if (!Physics.Raycast(ray, out hitInfo, 10f))
 			{
 				continue;
@@ -79,7 +77,7 @@ public class PauseMenu5 : MonoBehaviour
 			{
 				if (hitInfo.collider == SettingsMenuButtColl)
 				{
-					StartCoroutine(pauseMenu.DoWork(true));
+					StartCoroutine(DoWork(true));
 				}
 				else if (hitInfo.collider == HomeButtColl)
 				{
@@ -95,7 +93,7 @@ public class PauseMenu5 : MonoBehaviour
 				}
 				else if (hitInfo.collider == CloseButtColl)
 				{
-					StartCoroutine(pauseMenu.DoWork(false));
+					StartCoroutine(DoWork(false));
 				}
 			}
 		}

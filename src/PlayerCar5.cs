@@ -175,7 +175,7 @@ public class PlayerCar5 : MonoBehaviour
     {      
         float CentreheightY = -1.07f;
         Vector3 CentreOfMass = ThisRigidBody.centerOfMass;
-        ThisRigidBody.centerOfMass = CentreOfMass = new Vector3(CentreOfMass.x, CentreheightY, CentreOfMass.z); 
+        ThisRigidBody.centerOfMass = new Vector3(CentreOfMass.x, CentreheightY, CentreOfMass.z); 
         foreach (WheelCollider wheel in ColliderWheels) wheel.brakeTorque = 0;
 
         MainCamera5.menuopen = false;

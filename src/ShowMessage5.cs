@@ -10,8 +10,7 @@ public class ShowMessage5 : MonoBehaviour
 	
 	public virtual void OnEnable()
 	{
-        ShowMessage5 EWSW = this;
-        StartCoroutine(EWSW.showmessage());
+        StartCoroutine(showmessage());
 	}
 	
 	IEnumerator showmessage()

@@ -30,10 +30,10 @@ public class SteerWheel5 : MonoBehaviour
         {
             return;
         }
-        this.SteerWheel.eulerAngles = new Vector3(0, 0, (float)this.finalangle);
+        this.SteerWheel.eulerAngles = new Vector3(0, 0, this.finalangle);
         if (this.returning)
         {
-            this.finalangle = (int)(Mathf.MoveTowards((float)this.finalangle, 0, Time.deltaTime * 250));
+            this.finalangle = (int)Mathf.MoveTowards(this.finalangle, 0, Time.deltaTime * 250);
         }
         for (int i = 0; i < Input.touchCount; ++i)
         {

@@ -35,8 +35,7 @@ public class WayPoints5 : MonoBehaviour
 		waypointspos = new Vector3[waypoints.Length];
 		for (int i = 0; i < waypoints.Length; i++)
 		{
-			ref Vector3 vector = ref waypointspos[i];
-			vector = waypoints[i].position;
+			waypointspos[i] = waypoints[i].position;
 		}
 		totalwaypoints = waypointspos.Length;
 	}
