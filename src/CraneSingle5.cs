@@ -305,10 +305,10 @@ public class CraneSingle5 : MonoBehaviour
 		FingerId = -1;
 
 		Renderer BarRend = (Bar.gameObject.GetComponent<Renderer>());
-		string MyTag = Bar.gameObject.tag;
-		string MyastTag = Thumb.gameObject.tag;
+		string BarTag = Bar.gameObject.tag;
+		string ThumbTag = Thumb.gameObject.tag;
 
-		if(MyTag == "Rope")
+		if(BarTag == "Rope")
 		{
 			UsingRope = true;
 			
@@ -323,39 +323,39 @@ public class CraneSingle5 : MonoBehaviour
 		{
 			UsingRope = false;
 
-			if(MyTag.StartsWith("Hori"))
+			if(BarTag.StartsWith("Hori"))
 			{
 				HorizontalBar = true;
 				if(!ThisIsIpad)
-					SetPosition(10,5,Bar,MyTag.Substring(4,2),BarRend,true);
+					SetPosition(10,5,Bar,BarTag.Substring(4,2),BarRend,true);
 				else if(ThisIsIpad)
-					SetPosition(5,3,Bar,MyTag.Substring(4,2),BarRend,true);
+					SetPosition(5,3,Bar,BarTag.Substring(4,2),BarRend,true);
 
-			}else if(MyTag.StartsWith("Vert"))
+			}else if(BarTag.StartsWith("Vert"))
 			{
 				HorizontalBar = false;
 
 				if(!ThisIsIpad)
-					SetPosition(5,0,Bar,MyTag.Substring(4,2),BarRend,false);
+					SetPosition(5,0,Bar,BarTag.Substring(4,2),BarRend,false);
 				else if(ThisIsIpad)
-					SetPosition(3,0,Bar,MyTag.Substring(4,2),BarRend,false);
+					SetPosition(3,0,Bar,BarTag.Substring(4,2),BarRend,false);
 			}
 
-			if(MyastTag.StartsWith("Mov"))
+			if(ThumbTag.StartsWith("Mov"))
 			{
 				RotateThis = false;
-			}else if(MyastTag.StartsWith("Rot"))
+			}else if(ThumbTag.StartsWith("Rot"))
 			{
 				RotateThis = true;
 			}
 
-			if(MyastTag.EndsWith("XX"))
+			if(ThumbTag.EndsWith("XX"))
 			{
 				DirectionAxis = 0;
-			}else if(MyastTag.EndsWith("YY"))
+			}else if(ThumbTag.EndsWith("YY"))
 			{
 				DirectionAxis = 1;
-			}else if(MyastTag.EndsWith("ZZ"))
+			}else if(ThumbTag.EndsWith("ZZ"))
 			{
 				DirectionAxis = 2;
 			}

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 [Serializable]
 public class DualMachTask5 : MonoBehaviour
 {
-	#region Public Decalrations
+	#region Public Declarations
 
 	public GameObject LevelCompleteMenu;
 	public GameObject ThisTaskPoint;
@@ -245,7 +245,7 @@ public class DualMachTask5 : MonoBehaviour
 
 	#endregion
 
-	#region Win and Fail
+	#region Crane Wind Up
 	public IEnumerator windupcrane()
 	{
 		while(ArmBars[0].localPosition.z != -0.05f)

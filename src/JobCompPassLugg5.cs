@@ -24,7 +24,7 @@ public class JobCompPassLugg5 : MonoBehaviour
     public Renderer BeltRenderer;
     private bool StartBelt;
     private Vector2 offset;
-    private Material texture;
+    private Material BeltMaterial;
 
     public JobCompPassLugg5() {
         Speed = 1;
@@ -40,7 +40,7 @@ public class JobCompPassLugg5 : MonoBehaviour
         else if (!LuggageLoader) {
             TagToCheck = "passengerloader";
         }
-        texture = BeltRenderer.material;
+        BeltMaterial = BeltRenderer.material;
         MaxObjects = this.ObjectsToMove.Length;
         StartPos = StartPoint.position;
         EndPos = EndPoint.position;
@@ -49,7 +49,7 @@ public class JobCompPassLugg5 : MonoBehaviour
     public virtual void Update() {
         if (StartBelt) {
             offset.y = offset.y - Time.deltaTime * BeltSpeed;
-            texture.SetTextureOffset("_MainTex", offset);
+            BeltMaterial.SetTextureOffset("_MainTex", offset);
         }
     }
 

@@ -84,19 +84,19 @@ public class LevelComplete5 : MonoBehaviour
 		MainCamera5.menuopen = true;
 		PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, 20);
 		PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "DoneOnce", 1);
-		int num = SceneManager.GetActiveScene().buildIndex + 1;
-		string text = "Level " + num;
+		int NextLevel = SceneManager.GetActiveScene().buildIndex + 1;
+		string NextLevelName = "Level " + NextLevel;
 		if (LastLevel)
 		{
 			PlayerPrefs.SetInt("SavedLevel", 29);
 		}
 		else if (!LastLevel)
 		{
-			if (!PlayerPrefs.HasKey(text))
+			if (!PlayerPrefs.HasKey(NextLevelName))
 			{
-				PlayerPrefs.SetInt(text, 0);
+				PlayerPrefs.SetInt(NextLevelName, 0);
 			}
-			PlayerPrefs.SetInt("SavedLevel", num);
+			PlayerPrefs.SetInt("SavedLevel", NextLevel);
 		}
 		PlayerPrefs.Save();
 	}

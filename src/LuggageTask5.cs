@@ -24,7 +24,7 @@ public class LuggageTask5 : MonoBehaviour
     public Renderer BeltRenderer;
     private bool StartBelt;
     private Vector2 offset;
-    private Material texture;
+    private Material BeltMaterial;
     public GameObject PauseButton;
     public MainCamera5 MainCamScript;
     public int TaskID;
@@ -43,7 +43,7 @@ public class LuggageTask5 : MonoBehaviour
 
     public virtual void OnEnable() {
         CamScreenFade.SetActive(true);
-        texture = BeltRenderer.material;
+        BeltMaterial = BeltRenderer.material;
         MaxObjects = this.ObjectsToMove.Length;
         StartPos = StartPoint.position;
         EndPos = EndPoint.position;
@@ -60,7 +60,7 @@ public class LuggageTask5 : MonoBehaviour
     public virtual void Update() {
         if (StartBelt) {
             offset.y = offset.y - Time.deltaTime * BeltSpeed;
-            texture.SetTextureOffset("_MainTex", offset);
+            BeltMaterial.SetTextureOffset("_MainTex", offset);
         }
     }
 

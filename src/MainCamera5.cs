@@ -94,14 +94,14 @@ public class MainCamera5 : MonoBehaviour
 		Vector3 localVelocity = target.InverseTransformDirection(targetRB.velocity);
 		if(localVelocity.z >= 5 || localVelocity.z <= -5)
 		{
-			float cnvxyz = 0f;
+			float oldy = 0f;
 			if(localVelocity.z >= 5)
 			{
 				if(dirvector.z > 0)
 				{
 					dirvector.z = dirvector.z * -1;
-					cnvxyz = y;
-					y = Mathf.Clamp(y,-cnvxyz,-cnvxyz);
+					oldy = y;
+					y = Mathf.Clamp(y,-oldy,-oldy);
 				}
 				
 			}else if(localVelocity.z <= -5)
@@ -109,8 +109,8 @@ public class MainCamera5 : MonoBehaviour
 				if(dirvector.z < 0)
 				{
 					dirvector.z = dirvector.z * -1;
-					cnvxyz = y;
-					y = Mathf.Clamp(y,-cnvxyz,-cnvxyz);
+					oldy = y;
+					y = Mathf.Clamp(y,-oldy,-oldy);
 				}
 			}
 

@@ -43,10 +43,10 @@ public class MiniMapFreeMode5 : MonoBehaviour
 
         float TotalSize = 0.333f;
         float ReSizeCamRect = Screen.height * TotalSize;
-        float CalculatedY = ReSizeCamRect / Screen.width;
-        float XValue = (0.99f) - CalculatedY;
+        float CalculatedWidth = ReSizeCamRect / Screen.width;
+        float XValue = (0.99f) - CalculatedWidth;
         float YValue = (0.99f) - TotalSize;
-        minicam.rect = new Rect(XValue, YValue, CalculatedY, TotalSize);
+        minicam.rect = new Rect(XValue, YValue, CalculatedWidth, TotalSize);
         savedsize = minicam.orthographicSize;
         savedrect = minicam.rect;
 

@@ -7,7 +7,7 @@ public class ScrollTexture5 : MonoBehaviour
     public float scrollSpeed;
     public Axis3 DirectionAxis;
     Vector2 offset;
-    private Material texture;
+    private Material material;
     
     public ScrollTexture5()
     {
@@ -17,13 +17,13 @@ public class ScrollTexture5 : MonoBehaviour
     public virtual void Start()
     {
         offset[(int)DirectionAxis] = 1;
-        texture = GetComponent<Renderer>().material;
+        material = GetComponent<Renderer>().material;
     }
 
     public virtual void Update()
     {
         offset[(int)DirectionAxis] = offset[(int)DirectionAxis] + Time.deltaTime * scrollSpeed;
-        texture.SetTextureOffset("_MainTex", offset);
+        material.SetTextureOffset("_MainTex", offset);
     }
 }
 

@@ -115,7 +115,7 @@ public class SteerWheel5 : MonoBehaviour
 
     public void DoCalculations()
     {
-        Vector2 bounds = gameObject.GetComponent<Collider>().bounds.center;
-        this.pivotpoint = ControlsCam.WorldToScreenPoint(bounds);
+        Vector2 center = gameObject.GetComponent<Collider>().bounds.center;
+        this.pivotpoint = ControlsCam.WorldToScreenPoint(center);
     }
 }

@@ -156,10 +156,10 @@ public GameObject[] AllGuideMarks;
 	}
 	
 	public void AddObjectToArray(Transform @object, int newarraysize){
-	var NewArray = SlabsInUse ;
+	var OldArray = SlabsInUse ;
 	SlabsInUse = new Transform[newarraysize];
-	for(var i=0; i<NewArray.Length; i++)
-		SlabsInUse [i] = NewArray [i];
+	for(var i=0; i<OldArray.Length; i++)
+		SlabsInUse [i] = OldArray [i];
 	SlabsInUse [newarraysize-1] = @object;
 	if(SlabsCounterText)
 		SlabsCounterText.text = CurrentTotalObjects+" / "+TotalCountNeeded;

@@ -50,10 +50,10 @@ public class VeichleRecoveryTask : MonoBehaviour
 		PullPushButtonColl = PullPushButton.GetComponent<Collider>();
 		VeichleRB = Veichle.gameObject.GetComponent<Rigidbody>();
 		
-		float xax = -1.07f;
-		Vector3 vecy = VeichleRB.centerOfMass;
-		vecy.y = xax;
-		VeichleRB.centerOfMass = vecy;
+		float CentreheightY = -1.07f;
+		Vector3 CentreOfMass = VeichleRB.centerOfMass;
+		CentreOfMass.y = CentreheightY;
+		VeichleRB.centerOfMass = CentreOfMass;
 		
 		this.WheelsLength = ColliderWheels.Length;//NUMBER OF WHEELS
 		//FOR PARKING BRAKES
@@ -135,9 +135,9 @@ public class VeichleRecoveryTask : MonoBehaviour
 			Rope.localScale = Rope.localScale - new Vector3 (0, 0, RopeSpeed * Time.deltaTime);
 			VeichleRB.velocity = Veichle.forward * Time.deltaTime * VeichleSpeed;
 			
-			foreach (Transform weel in VisualWheels)//FOR WHEELS
+			foreach (Transform wheel in VisualWheels)//FOR WHEELS
 			{
-				weel.Rotate(Vector3.right * Time.deltaTime * 120);
+				wheel.Rotate(Vector3.right * Time.deltaTime * 120);
 			}
 		}
 		//FOR SLIDING CONTRACTING AND VEICHLE BACKWARD MOVEMENT		
@@ -146,9 +146,9 @@ public class VeichleRecoveryTask : MonoBehaviour
 			Rope.localScale = Rope.localScale + new Vector3 (0, 0, RopeSpeed * Time.deltaTime);			
 			VeichleRB.velocity = -Veichle.forward * Time.deltaTime * VeichleSpeed;
 			
-			foreach (Transform weel in VisualWheels)//FOR WHEELS
+			foreach (Transform wheel in VisualWheels)//FOR WHEELS
 			{
-				weel.Rotate(-Vector3.right * Time.deltaTime * 120);
+				wheel.Rotate(-Vector3.right * Time.deltaTime * 120);
 			}
 		}
 	}

@@ -28,10 +28,10 @@ public class WindUpCrane5 : MonoBehaviour {
 		{
 			for(int i = 0; i < ArmBars.Length; i++)
 			{
-				float newed = Mathf.MoveTowards(ArmBars[i].localPosition.z,-0.05f,0.1f*Time.deltaTime);
-				Vector3 newss = ArmBars[i].localPosition;
-				newss.z = newed;
-				ArmBars[i].localPosition = newss;
+				float newz = Mathf.MoveTowards(ArmBars[i].localPosition.z,-0.05f,0.1f*Time.deltaTime);
+				Vector3 newpos = ArmBars[i].localPosition;
+				newpos.z = newz;
+				ArmBars[i].localPosition = newpos;
 			}
 			yield return null;
 		}
@@ -40,10 +40,10 @@ public class WindUpCrane5 : MonoBehaviour {
 	public IEnumerator windupcrane1 () {
 		while(CraneBase.localRotation.y != 0)
 		{
-			float newed = Mathf.MoveTowards(CraneBase.localRotation.y,0,0.1f*Time.deltaTime);
-			Quaternion newss = CraneBase.localRotation;
-			newss.y = newed;
-			CraneBase.localRotation = newss;
+			float newy = Mathf.MoveTowards(CraneBase.localRotation.y,0,0.1f*Time.deltaTime);
+			Quaternion newrot = CraneBase.localRotation;
+			newrot.y = newy;
+			CraneBase.localRotation = newrot;
 			yield return null;
 		}
 		StartCoroutine(windupcrane2());
@@ -51,10 +51,10 @@ public class WindUpCrane5 : MonoBehaviour {
 	public IEnumerator windupcrane2 () {
 		while(CraneArmHolder.localRotation.x != 0)
 		{
-			float newed = Mathf.MoveTowards(CraneArmHolder.localRotation.x,0,0.1f*Time.deltaTime);
-			Quaternion newss = CraneArmHolder.localRotation;
-			newss.x = newed;
-			CraneArmHolder.localRotation = newss;
+			float newx = Mathf.MoveTowards(CraneArmHolder.localRotation.x,0,0.1f*Time.deltaTime);
+			Quaternion newrot = CraneArmHolder.localRotation;
+			newrot.x = newx;
+			CraneArmHolder.localRotation = newrot;
 			yield return null;
 		}
 		windingup = false;
