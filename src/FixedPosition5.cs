@@ -4,7 +4,7 @@ public class FixedPosition5 : MonoBehaviour
 {
     public Camera ControlsCam;
     public SelectedPosition SelectPosition;
-    [HeaderAttribute("Give Distance On Each Axis In Percent Of Screen")]
+    [Header("Give Distance On Each Axis In Percent Of Screen")]
     public float XAxisDist = 2;
     public float YAxisDist = 2;
     private Transform ThisTransform;
