@@ -87,13 +87,15 @@ public GameObject[] AllGuideMarks;
 	
 	public void OnTriggerExit(Collider coll){
 	if(coll.gameObject.tag=="liftobject")
-	Count--;
-	if(coll.gameObject.tag=="liftobject" && !LifterObjects && System.Array.IndexOf(SlabsInUse,coll.transform)>=0)
 		{
-		SlabsInUse = System.Array.FindAll(SlabsInUse,s => s!=coll.transform);
-		CurrentTotalObjects--;
-		if(SlabsCounterText)
-			SlabsCounterText.text = CurrentTotalObjects+" / "+TotalCountNeeded;
+		Count--;
+		if(!LifterObjects && System.Array.IndexOf(SlabsInUse,coll.transform)>=0)
+			{
+			SlabsInUse = System.Array.FindAll(SlabsInUse,s => s!=coll.transform);
+			CurrentTotalObjects--;
+			if(SlabsCounterText)
+				SlabsCounterText.text = CurrentTotalObjects+" / "+TotalCountNeeded;
+			}
 		}
 	}
 
